@@ -1,0 +1,9 @@
+namespace Brarovo.CashServer.Config
+{
+	/// <summary>
+	/// Сервисная информация.
+	/// </summary>
+	public interface ICashServerInfo
+	{
+	}
+}

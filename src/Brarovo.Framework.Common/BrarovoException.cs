@@ -1,0 +1,15 @@
+using System;
+
+namespace Brarovo.Framework.Common
+{
+	/// <summary>
+	/// An error whose message is shown to the user.
+	/// </summary>
+	public class BrarovoException : Exception
+	{
+		public BrarovoException(string message)
+			: base(message)
+		{
+		}
+	}
+}

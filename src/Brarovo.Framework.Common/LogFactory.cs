@@ -1,0 +1,18 @@
+using System;
+using log4net;
+
+namespace Brarovo.Framework.Common
+{
+	/// <summary>
+	/// Hands out log4net loggers.
+	/// </summary>
+	public class LogFactory
+	{
+		public static LogFactory Instance { get; } = new LogFactory();
+
+		public ILog GetLogger(Type type)
+		{
+			return LogManager.GetLogger(type);
+		}
+	}
+}
