@@ -658,7 +658,7 @@ namespace Brarovo.CashServer.Configs {
                     var originalCultureName = this.LocalizationCulture;
                     this.LocalizationCulture = defaultCultureInfo.Name;
                     if (Log != null) {
-                        Log?.ErrorFormat("Config set nonexistent locale {0}, front running in the default language.", originalCultureName);
+                        Log.ErrorFormat("Config set nonexistent locale {0}, front running in the default language.", originalCultureName);
                         Save();
                     }
                     return defaultCultureInfo;
